@@ -1,0 +1,5 @@
+public enum ProductName
+{
+    get_answers = 0,
+    remove_ad = 1,
+}
