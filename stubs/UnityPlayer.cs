@@ -103,6 +103,13 @@ namespace UnityEngine
                 line += " <" + image.sprite.name + ">";
                 shown = true;
             }
+            // A row of one-letter texts is printed as one word, at the height of its last letter.
+            List<Transform> letters = Trans.m_Children.Where(c => c.gameObject.m_Active).ToList();
+            if (letters.Count > 0 && letters.All(c => c.m_Children.Count == 0 && c.GetComponent<Text>()?.text.Length == 1))
+            {
+                Screen.AppendLine(line + " \"" + string.Concat(letters.Select(c => c.GetComponent<Text>().text)) + "\" y " + ((RectTransform)letters[^1]).anchoredPosition.y);
+                return true;
+            }
             int at = Screen.Length;
             foreach (Transform child in Trans.m_Children)
                 shown |= Draw(child, Depth + 1, Screen);

@@ -1,16 +1,19 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Starts the game as the example does, in a fresh save folder, with the stand-ins as a new device has them.
+// Starts the game as the example does, as a new process with a fresh save folder on a new device.
 public static class Game
 {
     public static string Start(SystemLanguage Language = SystemLanguage.English, string Save = null)
     {
         UnityPlayer.Reset();
+        foreach (System.Type type in typeof(GameManager).Assembly.GetTypes())
+            type.GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, null);
         Application.systemLanguage = Language;
         Application.persistentDataPath = Save ?? Directory.CreateTempSubdirectory().FullName;
         GoogleMobileAds.Api.MobileAds.s_NoFill = false;
