@@ -101,7 +101,7 @@ namespace UnityEngine.Advertisements
         public static void Show(string PlacementId, ShowOptions Options)
         {
             Debug.Log("Unity Ads video played: " + PlacementId);
-            Options.resultCallback?.Invoke(ShowResult.Finished);
+            UnityPlayer.s_NextFrame += () => Options.resultCallback?.Invoke(ShowResult.Finished);
         }
     }
 }

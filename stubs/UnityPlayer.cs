@@ -18,6 +18,7 @@ namespace UnityEngine
         internal static List<Tween> s_Tweens = new List<Tween>();
         internal static List<string> s_Gui = new List<string>();
         internal static List<string> s_Effects = new List<string>();
+        internal static Action s_NextFrame;
 
         public static void Frame()
         {
@@ -26,6 +27,9 @@ namespace UnityEngine
             Time.unscaledTime += Time.unscaledDeltaTime;
             Time.time += Time.deltaTime;
             Time.frameCount++;
+            Action nextFrame = s_NextFrame;
+            s_NextFrame = null;
+            nextFrame?.Invoke();
             foreach (MonoBehaviour behaviour in s_Behaviours.ToArray())
                 if (behaviour.isActiveAndEnabled)
                     Send(behaviour, "Update");
@@ -64,6 +68,7 @@ namespace UnityEngine
                 Object.Destroy(behaviour.gameObject);
             s_Coroutines.Clear();
             s_Tweens.Clear();
+            s_NextFrame = null;
             BannerView.s_Shown.Clear();
             Time.timeScale = AudioListener.volume = 1;
         }

@@ -9,14 +9,14 @@ using Xunit;
 // Starts the game as the example does, as a new process with a fresh save folder on a new device.
 public static class Game
 {
-    public static string Start(SystemLanguage Language = SystemLanguage.English, string Save = null)
+    public static string Start(SystemLanguage Language = SystemLanguage.English, string Save = null, bool NoAds = false)
     {
         UnityPlayer.Reset();
         foreach (System.Type type in typeof(GameManager).Assembly.GetTypes())
             type.GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, null);
         Application.systemLanguage = Language;
         Application.persistentDataPath = Save ?? Directory.CreateTempSubdirectory().FullName;
-        GoogleMobileAds.Api.MobileAds.s_NoFill = false;
+        GoogleMobileAds.Api.MobileAds.s_NoFill = NoAds;
         UnityPurchasing.s_Answer = StoreAnswer.Unpaid;
         GameObject gameManager = new GameObject("GameManager");
         gameManager.AddComponent<LogToScreen>();
