@@ -142,6 +142,7 @@ public class AdManager :MonoBehaviour
     public void LoadRewardVideo()
     {
         m_RewardVideo = RewardBasedVideoAd.Instance;
+        m_RewardVideo.OnAdLoaded += OnMobRewardLoaded;
         m_RewardVideo.OnAdClosed += OnMobRewardClosed;
         m_RewardVideo.OnAdRewarded += OnMobReward;
         m_RewardVideo.OnAdFailedToLoad += OnMobRewardLoadFailed;
