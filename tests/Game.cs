@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -25,6 +26,13 @@ public static class Game
             UnityPlayer.Frame();
         UnityPlayer.Run(1);
         return UnityPlayer.Screen();
+    }
+
+    public static List<string> Logs()
+    {
+        List<string> logs = new List<string>();
+        Application.logMessageReceived += (Condition, StackTrace, Type) => logs.Add(Condition);
+        return logs;
     }
 
     public static string Wait(float Seconds = 1)

@@ -29,8 +29,7 @@ public class LevelTests
     public void SettingsStopTimeSwitchSoundAndShakeRestartAndGoBack()
     {
         Play();
-        List<string> logs = new List<string>();
-        Application.logMessageReceived += (Condition, StackTrace, Type) => logs.Add(Condition);
+        List<string> logs = Game.Logs();
         UnityPlayer.Find<Window_Common>().Btn_Setting();
         Window_Setting setting = UnityPlayer.Find<Window_Setting>();
         Assert.Equal(0, Time.timeScale);

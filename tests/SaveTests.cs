@@ -29,10 +29,9 @@ public class SaveTests
     {
         string save = Directory.CreateTempSubdirectory().FullName;
         File.WriteAllText(save + "/Setting", "{\"keys\":[\"LevelNow\"");
-        List<LogType> logs = new List<LogType>();
-        Application.logMessageReceived += (Condition, StackTrace, Type) => logs.Add(Type);
+        List<string> logs = Game.Logs();
         Game.Start(Save: save);
-        Assert.Contains(LogType.Error, logs);
+        Assert.Contains(logs, l => l.StartsWith("设置存档损坏！"));
         Assert.Equal(0, GameDataManager.LevelNow);
         Assert.True(GameDataManager.IsSoundOn);
     }
@@ -46,9 +45,8 @@ public class SaveTests
         Assert.Equal("item_answer", answer.m_Sprite.name);
         Assert.Equal("item_answer_big", answer.m_BigSprite.name);
         Assert.Null(GameDataManager.GetBagInfo("Pencil").m_BigSprite);
-        List<LogType> logs = new List<LogType>();
-        Application.logMessageReceived += (Condition, StackTrace, Type) => logs.Add(Type);
+        List<string> logs = Game.Logs();
         Assert.Null(GameDataManager.GetBagInfo("Ruler"));
-        Assert.Equal(new[] { LogType.Error }, logs);
+        Assert.Equal(new[] { "没有道具:Ruler的信息" }, logs);
     }
 }

@@ -8,18 +8,11 @@ using Xunit;
 
 public class ShareTests
 {
-    private static List<string> Logs()
-    {
-        List<string> logs = new List<string>();
-        Application.logMessageReceived += (Condition, StackTrace, Type) => logs.Add(Condition);
-        return logs;
-    }
-
     [Fact]
     public void ShareTextSendsTheShareContent()
     {
         Game.Start();
-        List<string> logs = Logs();
+        List<string> logs = Game.Logs();
         UnityPlayer.Find<Window_Start>().Btn_Share();
         Assert.Contains("android.content.Intent.setType(text/plain)", logs);
         Assert.Contains("android.content.Intent.putExtra(android.intent.extra.TEXT, " + LanguageManager.Instance.GetString(LanguageID.ShareContent) + ")", logs);
@@ -40,7 +33,7 @@ public class ShareTests
         Game.Wait();
         string path = Application.persistentDataPath + "/ScreenShot.jpg";
         Assert.True(File.Exists(path));
-        List<string> logs = Logs();
+        List<string> logs = Game.Logs();
         UnityPlayer.Find<Window_Result>().Btn_Share();
         Assert.Contains("new java.io.File(" + path + ")", logs);
         Assert.Contains("android.content.Intent.putExtra(android.intent.extra.STREAM, android.net.Uri.fromFile)", logs);
@@ -52,7 +45,7 @@ public class ShareTests
     {
         Assert.Equal("900150983cd24fb0d6963f7d28e17f72", AdManager.Md5Sum("abc"));
         Game.Start();
-        List<string> logs = Logs();
+        List<string> logs = Game.Logs();
         string id = AdManager.GetAdMobID();
         Assert.Contains(logs, l => l.StartsWith("android.provider.Settings$Secure.getString(") && l.EndsWith(", android_id)"));
         Assert.Equal(Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("a1b2c3d4e5f60718"))), id);

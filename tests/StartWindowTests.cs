@@ -31,8 +31,7 @@ public class StartWindowTests
     public void LikeOpensTheStorePage()
     {
         Game.Start();
-        List<string> logs = new List<string>();
-        Application.logMessageReceived += (Condition, StackTrace, Type) => logs.Add(Condition);
+        List<string> logs = Game.Logs();
         UnityPlayer.Find<Window_Start>().Btn_Like();
         Assert.Contains("OpenURL " + AppConst.LikeUrl, logs);
     }

@@ -9,8 +9,7 @@ public class TipTests
     {
         Game.Start(NoAds: NoAds);
         GameManager.Instance.StartMission(LevelIndex);
-        List<string> logs = new List<string>();
-        Application.logMessageReceived += (Condition, StackTrace, Type) => logs.Add(Condition);
+        List<string> logs = Game.Logs();
         return logs;
     }
 
