@@ -20,7 +20,6 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = string.Empty;
-        public int fontSize = 30;
-        public float preferredWidth => text.Length * fontSize;
+        public float preferredWidth => text.Length * 30f;
     }
 }
