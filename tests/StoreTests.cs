@@ -53,6 +53,17 @@ public class StoreTests
     }
 
     [Fact]
+    public void BannerLoadedAfterPaidRemovalStaysHidden()
+    {
+        Game.Start(NoAds: true);
+        UnityPurchasing.s_Answer = StoreAnswer.Paid;
+        UnityPlayer.Find<Window_Start>().Btn_Purchase();
+        UnityPlayer.Find<Window_Store>().Btn_RemoveAds();
+        GoogleMobileAds.Api.MobileAds.s_NoFill = false;
+        Assert.DoesNotContain("[banner", Game.Wait(3));
+    }
+
+    [Fact]
     public void NoAnswerInTenSecondsShowsConnectionFailed()
     {
         OpenStore(StoreAnswer.None).Btn_GetAllAnswers();

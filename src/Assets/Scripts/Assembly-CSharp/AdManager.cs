@@ -89,7 +89,7 @@ public class AdManager :MonoBehaviour
                             if (windowResult != null && windowResult.gameObject.activeInHierarchy)
                                 return;
                         }
-                        m_BannerDown.Show();
+                        ShowBannerDown();
                         break;
                     case MobInfo.BannerDownLoadFailed:
                         m_LoadedDown = false;
