@@ -4,9 +4,9 @@ using Xunit;
 
 public class StoreTests
 {
-    private static Window_Store OpenStore(StoreAnswer Answer)
+    private static Window_Store OpenStore(StoreAnswer Answer, bool NoAds = false)
     {
-        Game.Start();
+        Game.Start(NoAds: NoAds);
         UnityPurchasing.s_Answer = Answer;
         UnityPlayer.Find<Window_Start>().Btn_Purchase();
         return UnityPlayer.Find<Window_Store>();
@@ -55,10 +55,7 @@ public class StoreTests
     [Fact]
     public void BannerLoadedAfterPaidRemovalStaysHidden()
     {
-        Game.Start(NoAds: true);
-        UnityPurchasing.s_Answer = StoreAnswer.Paid;
-        UnityPlayer.Find<Window_Start>().Btn_Purchase();
-        UnityPlayer.Find<Window_Store>().Btn_RemoveAds();
+        OpenStore(StoreAnswer.Paid, NoAds: true).Btn_RemoveAds();
         GoogleMobileAds.Api.MobileAds.s_NoFill = false;
         Assert.DoesNotContain("[banner", Game.Wait(3));
     }
